@@ -1,0 +1,32 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class LevelCompleteParticles : MonoBehaviour, IAnyLevelCompleteListener {
+    [SerializeField]
+    private ParticleSystem[] _particleSystems;
+
+    public void OnAnyLevelComplete(GameEntity entity)
+    {
+        // Particles start 0.7 s after completion and stop at 1.5 s, both on unscaled time.
+        DOVirtual.DelayedCall(.7f, () =>
+        {
+            foreach (var ps in _particleSystems)
+            {
+                ps.Play();
+            }
+            
+        }, true);
+        DOVirtual.DelayedCall(1.5f, () =>
+        {
+            foreach (var ps in _particleSystems)
+            {
+                ps.Stop();
+            }
+        }, true);
+    } 
+
+    void Awake() {
+        GameEntity entity = Contexts.sharedInstance.game.CreateEntity();
+        entity.AddAnyLevelCompleteListener(this);
+    }
+}

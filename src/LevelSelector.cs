@@ -1,0 +1,9 @@
+/// <summary>
+/// A feature with no systems added. The constructor ignores contexts.
+/// </summary>
+public sealed class LevelSelector : Feature
+{
+    public LevelSelector(Contexts contexts)
+    {
+    }
+}
