@@ -13,7 +13,7 @@ public static class FoldingDirectionExtensions
         return (pos.x + pos.y) % 2 == 0;
     }
     
-    public static bool IsUpside(int x, int y)
+    public static bool IsUpside(this int x, int y)
     {
         return (x + y) % 2 == 0;
     }

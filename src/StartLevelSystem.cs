@@ -52,6 +52,7 @@ public class StartLevelSystem : ReactiveSystem<InputEntity>, IInitializeSystem {
         _contexts.game.ReplaceCurrentLevel(level);
     
         _contexts.game.isLevelComplete = false;
+        _contexts.game.ReplaceLevelSteps(new Stack<LevelStep>());
 
         // The previous level is marked destroyed before the new entities are created, so the Shape
         // group still holds only the old shapes here.

@@ -21,6 +21,11 @@ public class ToggleMainMenuSystem : ReactiveSystem<GameEntity>, IInitializeSyste
         UpdateMainMenuVisible();
     }
 
+    protected override ICollector<GameEntity> GetTrigger(IContext<GameEntity> context)
+    {
+        return context.CreateCollector(GameMatcher.AnyOf(GameMatcher.CurrentLevel, GameMatcher.Pause).AddedOrRemoved());
+    }
+
     protected override bool Filter(GameEntity entity)
     {
         return true;

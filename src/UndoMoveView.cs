@@ -56,6 +56,7 @@ public class UndoMoveView : BottomUiButton,
                 if (success)
                 {
                     _contexts.game.ReplaceUndoCount(_contexts.config.game.UndoRefillCount);
+                    SavegameService.Instance.UndoCount = _contexts.config.game.UndoRefillCount;
                     // After a refill with nothing to undo, the button hides again.
                     if (_contexts.game.hasLevelSteps && (_contexts.game.levelSteps.Value.Count == 0))
                     {

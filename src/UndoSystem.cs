@@ -39,6 +39,7 @@ public class UndoSystem : ReactiveSystem<InputEntity>, IInitializeSystem {
             newUndoCount = 0;
         
         _contexts.game.ReplaceUndoCount(newUndoCount);
+        SavegameService.Instance.UndoCount = newUndoCount;
 
         foreach (var entity in entities)
             entity.Destroy();

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AudioConfig : ScriptableObject
+{
+    public AudioClip Sweep;
+    public AudioClip Impact;
+}

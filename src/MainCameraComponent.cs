@@ -1,0 +1,11 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// The scene's main camera.
+/// </summary>
+[App, Unique]
+public sealed class MainCameraComponent : IComponent
+{
+    public MainCameraView Value;
+}

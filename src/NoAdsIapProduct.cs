@@ -1,0 +1,4 @@
+public static class NoAdsIapProduct
+{
+    public const string ProductId = "no_ads";
+}

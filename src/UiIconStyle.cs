@@ -1,0 +1,5 @@
+public enum UiIconStyle
+{
+    InGame,
+    SplashScreen
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A button drawn as an image.
+/// </summary>
+public class UiImageButton : UiButton
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ViewConfig : ScriptableObject
+{
+    public Color[] ShapeColors;
+    public Color[] ClassicShapeColors;
+}

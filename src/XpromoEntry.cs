@@ -1,0 +1,7 @@
+/// <summary>
+/// A cross-promoted game.
+/// </summary>
+public class XpromoEntry
+{
+    public string Name;
+}

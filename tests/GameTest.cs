@@ -1,0 +1,90 @@
+// Test helper: starts the game as the host does, in a fresh engine and contexts with its own save
+// folder, and plays frames, taps and swipes.
+using System;
+using System.IO;
+using System.Linq;
+using DG.Tweening;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    private const float _frame = 1f / 30f;
+    private readonly string _dataDir = Path.Combine(Path.GetTempPath(), "fold-test-" + Guid.NewGuid().ToString("N"));
+
+    protected static GameContext Game => Contexts.sharedInstance.game;
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", _dataDir);
+        AdNetwork.HasAd = true;
+        Billing.ApprovePurchasesForTest(false);
+        Launch();
+    }
+
+    /// <summary>
+    /// Starts the game afresh, as a restart of the app does: saved progress stays.
+    /// </summary>
+    protected void Launch()
+    {
+        DOTween.KillAll();
+        Engine.Reset();
+        Contexts.sharedInstance = new Contexts();
+        new GameObject("GameController", typeof(GameController));
+        Run(1);
+    }
+
+    protected static void Run(float seconds)
+    {
+        for (var t = 0f; t < seconds; t += _frame)
+            Engine.Tick(_frame);
+    }
+
+    /// <summary>
+    /// Taps the active object with that name, or the one showing that text, then lets 1.5 s pass.
+    /// </summary>
+    protected static void Tap(string name)
+    {
+        var target = GameObject.Find(name)
+            ?? Object.FindObjectsOfType<TextMeshProUGUI>().First(t => t.text == name).gameObject;
+        ExecuteEvents.ExecuteHierarchy(target, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+        Run(1.5f);
+    }
+
+    protected static GameEntity ShapeAt(int x, int y)
+    {
+        return Game.GetEntities(GameMatcher.Shape).Single(e => !e.isDestroyed && e.shape.Tiles.Contains(new Vector2Int(x, y)));
+    }
+
+    protected static void Swipe(int x, int y, FoldDirection direction)
+    {
+        ExecuteEvents.Execute(ShapeAt(x, y).view.Value.gameObject,
+            new PointerEventData { delta = direction.ToVector2() }, ExecuteEvents.beginDragHandler);
+        Run(1.5f);
+    }
+
+    /// <summary>
+    /// From the main menu: Play opens the level selector, the level's number starts it.
+    /// </summary>
+    protected static void PlayLevel(int level)
+    {
+        Tap("Play");
+        Tap((level + 1).ToString());
+    }
+
+    protected static bool IsOpen(string view) => GameObject.Find(view + "(Clone)") != null;
+
+    protected static string[] Texts() => Object.FindObjectsOfType<TextMeshProUGUI>().Select(t => t.text).ToArray();
+
+    public void Dispose()
+    {
+        DOTween.KillAll();
+        Engine.Reset();
+        Directory.Delete(_dataDir, true);
+    }
+}

@@ -1,0 +1,21 @@
+using Xunit;
+
+public class StartTests : GameTest
+{
+    [Fact]
+    public void MainMenuPlayOpensSelectorAndUnlockedLevelStartsClosingMenus()
+    {
+        Assert.True(IsOpen("MainMenu"));
+
+        Tap("Play");
+        Assert.True(IsOpen("LevelSelectorScreen"));
+
+        Tap("2");
+        Assert.False(Game.hasCurrentLevel);
+
+        Tap("1");
+        Assert.Equal(0, Game.currentLevel.Value);
+        Assert.False(IsOpen("MainMenu"));
+        Assert.False(IsOpen("LevelSelectorScreen"));
+    }
+}
