@@ -31,7 +31,7 @@ public static class Program
                 case "tap":
                     var name = string.Join(" ", words.Skip(1));
                     var target = GameObject.Find(name)
-                        ?? Object.FindObjectsOfType<TextMeshProUGUI>().FirstOrDefault(t => t.text == name)?.gameObject;
+                        ?? Object.FindObjectsOfType<TextMeshProUGUI>().LastOrDefault(t => t.text == name)?.gameObject;
                     Send(target, new PointerEventData(), ExecuteEvents.pointerClickHandler);
                     break;
                 case "swipe":
@@ -82,7 +82,7 @@ public static class Program
     private static void Show()
     {
         var game = Contexts.sharedInstance.game;
-        var views = game.GetEntities(GameMatcher.View).Where(e => !e.isGameCanvas && !e.isDestroyed)
+        var views = game.GetEntities(GameMatcher.Asset).Where(e => e.hasView && !e.isDestroyed)
             .Select(e => e.view.Value.name.Replace("(Clone)", "")).Distinct();
         Console.WriteLine("views: " + string.Join(", ", views));
         Console.WriteLine("buttons: " + string.Join(", ", Object.FindObjectsOfType<UiButton>().Select(b => b.name)));

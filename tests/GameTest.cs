@@ -46,14 +46,20 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Taps the active object with that name, or the one showing that text, then lets 1.5 s pass.
+    /// Taps the active object with that name, or the topmost one showing that text, then lets 1.5 s pass.
     /// </summary>
-    protected static void Tap(string name)
+    protected static void Tap(string name, float seconds = 1.5f)
     {
         var target = GameObject.Find(name)
-            ?? Object.FindObjectsOfType<TextMeshProUGUI>().First(t => t.text == name).gameObject;
+            ?? Object.FindObjectsOfType<TextMeshProUGUI>().Last(t => t.text == name).gameObject;
         ExecuteEvents.ExecuteHierarchy(target, new PointerEventData(), ExecuteEvents.pointerClickHandler);
-        Run(1.5f);
+        Run(seconds);
+    }
+
+    protected static void TapShape(int x, int y)
+    {
+        ExecuteEvents.Execute(ShapeAt(x, y).view.Value.gameObject, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+        Run(0.5f);
     }
 
     protected static GameEntity ShapeAt(int x, int y)
@@ -65,16 +71,28 @@ public abstract class GameTest : IDisposable
     {
         ExecuteEvents.Execute(ShapeAt(x, y).view.Value.gameObject,
             new PointerEventData { delta = direction.ToVector2() }, ExecuteEvents.beginDragHandler);
-        Run(1.5f);
+        Run(1);
     }
 
     /// <summary>
-    /// From the main menu: Play opens the level selector, the level's number starts it.
+    /// Opens the level selector from the main menu (pausing first in a level) and taps the level's
+    /// number.
     /// </summary>
     protected static void PlayLevel(int level)
     {
-        Tap("Play");
+        if (!IsOpen("MainMenu"))
+            Tap("Pause");
+        Tap("Levels");
         Tap((level + 1).ToString());
+    }
+
+    /// <summary>
+    /// Unlocks the levels up to highestLevel as saved progress and restarts the game.
+    /// </summary>
+    protected void Unlock(int highestLevel)
+    {
+        SavegameService.Instance.HighestLevel = highestLevel;
+        Launch();
     }
 
     protected static bool IsOpen(string view) => GameObject.Find(view + "(Clone)") != null;
@@ -85,6 +103,7 @@ public abstract class GameTest : IDisposable
     {
         DOTween.KillAll();
         Engine.Reset();
-        Directory.Delete(_dataDir, true);
+        if (Directory.Exists(_dataDir))
+            Directory.Delete(_dataDir, true);
     }
 }

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : GameTest
+{
+    [Fact]
+    public void BoardAndShapesComeFromTheImageAndTheBottomButtonsFollowTheLevel()
+    {
+        Unlock(5);
+        PlayLevel(2);
+
+        Assert.Equal(16, Game.levelShape.Tiles.Count);
+        Assert.Equal(new HashSet<Vector2Int> { new Vector2Int(1, 3), new Vector2Int(2, 3) }, ShapeAt(1, 3).shape.Tiles);
+        Assert.Equal(new HashSet<Vector2Int> { new Vector2Int(3, 2), new Vector2Int(4, 2) }, ShapeAt(3, 2).shape.Tiles);
+        Assert.Contains("Level 3", Texts());
+        Assert.NotNull(GameObject.Find("Skip"));
+        Assert.NotNull(GameObject.Find("Hint"));
+
+        // Below MinLevelForSkip and on the last level the buttons hide.
+        PlayLevel(1);
+        Assert.Null(GameObject.Find("Skip"));
+        PlayLevel(5);
+        Assert.Contains("Level 6", Texts());
+        Assert.Null(GameObject.Find("Skip"));
+    }
+}
