@@ -62,7 +62,6 @@ public sealed class GameEventSystems : EventSystemsFeature<GameEntity>
             (l, e, _) => l.OnAnyCloseAllPopups(e));
         Event<CurrentLevelComponent, IAnyCurrentLevelListener>(L.CurrentLevel, L.AnyCurrentLevelListener, Any, Added,
             (l, e, c) => l.OnAnyCurrentLevel(e, c.Value));
-        Event<DestroyedComponent, IDestroyedListener>(L.Destroyed, L.DestroyedListener, Self, Added, (l, e, _) => l.OnDestroyed(e));
         Event<FoldFailComponent, IFoldFailListener>(L.FoldFail, L.FoldFailListener, Self, Added,
             (l, e, c) => l.OnFoldFail(e, c.FoldingPoint, c.FoldedTiles, c.Direction));
         Event<LevelCompleteComponent, IAnyLevelCompleteListener>(L.LevelComplete, L.AnyLevelCompleteListener, Any, Added,
@@ -83,11 +82,12 @@ public sealed class GameEventSystems : EventSystemsFeature<GameEntity>
         Event<ShowHintComponent, IAnyShowHintRemovedListener>(L.ShowHint, L.AnyShowHintRemovedListener, Any, Removed,
             (l, e, _) => l.OnAnyShowHintRemoved(e));
         Event<UndoCountComponent, IAnyUndoCountListener>(L.UndoCount, L.AnyUndoCountListener, Any, Added, (l, e, c) => l.OnAnyUndoCount(e, c.Value));
-        // priority 1, 2, 3
+        // priority 1, 2, 3, 4
         Event<TutorialComponent, IAnyTutorialRemovedListener>(L.Tutorial, L.AnyTutorialRemovedListener, Any, Removed,
             (l, e, _) => l.OnAnyTutorialRemoved(e));
         Event<TutorialComponent, IAnyTutorialListener>(L.Tutorial, L.AnyTutorialListener, Any, Added, (l, e, _) => l.OnAnyTutorial(e));
         Event<TutorialStepComponent, IAnyTutorialStepListener>(L.TutorialStep, L.AnyTutorialStepListener, Any, Added,
             (l, e, c) => l.OnAnyTutorialStep(e, c.Level, c.Step));
+        Event<DestroyedComponent, IDestroyedListener>(L.Destroyed, L.DestroyedListener, Self, Added, (l, e, _) => l.OnDestroyed(e));
     }
 }
