@@ -85,7 +85,8 @@ public static class Program
         var views = game.GetEntities(GameMatcher.Asset).Where(e => e.hasView && !e.isDestroyed)
             .Select(e => e.view.Value.name.Replace("(Clone)", "")).Distinct();
         Console.WriteLine("views: " + string.Join(", ", views));
-        Console.WriteLine("buttons: " + string.Join(", ", Object.FindObjectsOfType<UiButton>().Select(b => b.name)));
+        Console.WriteLine("buttons: " + string.Join(", ", Object.FindObjectsOfType<UiButton>()
+            .Select(b => b is UiInGameButton { IsEnabled: false } ? b.name + " (off)" : b.name)));
         var texts = Object.FindObjectsOfType<TextMeshProUGUI>().Select(t => t.text).Where(t => !string.IsNullOrEmpty(t));
         Console.WriteLine("texts: " + string.Join(" | ", texts));
         if (!game.hasLevelShape)
