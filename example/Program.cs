@@ -89,6 +89,9 @@ public static class Program
             .Select(b => b is UiInGameButton { IsEnabled: false } ? b.name + " (off)" : b.name)));
         var texts = Object.FindObjectsOfType<TextMeshProUGUI>().Select(t => t.text).Where(t => !string.IsNullOrEmpty(t));
         Console.WriteLine("texts: " + string.Join(" | ", texts));
+        if (game.isTutorial && game.hasTutorialStep && GameObject.Find("Finger") != null)
+            Console.WriteLine("tutorial finger: swipe " + Contexts.sharedInstance.config.game
+                .TutorialSteps[game.tutorialStep.Level].Folds[game.tutorialStep.Step]);
         if (!game.hasLevelShape)
             return;
         var shapes = game.GetEntities(GameMatcher.Shape).Where(e => !e.isDestroyed).ToArray();
