@@ -1,4 +1,4 @@
-using System.Linq;
+using Firebase.Analytics;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +36,7 @@ public class CompletionTests : GameTest
         Assert.True(Game.isLevelComplete);
         Assert.False(Game.isLevelFailed);
         Assert.True(IsOpen("LevelCompletePopup"));
+        Assert.Contains(FirebaseAnalytics.LoggedEvents, e => e.Name == "level_complete");
         Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), ps => ps.isPlaying);
 
         Tap("Continue", 0.5f);
@@ -60,6 +61,7 @@ public class CompletionTests : GameTest
         Swipe(3, 0, FoldDirection.Up);
 
         Assert.True(IsOpen("AllLevelsCompletePopup"));
+        Assert.Contains(FirebaseAnalytics.LoggedEvents, e => e.Name == "Completed_all_levels");
         Assert.False(IsOpen("LevelCompletePopup"));
         Tap("Continue");
         Assert.Equal(0, Game.currentLevel.Value);

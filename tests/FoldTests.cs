@@ -1,3 +1,5 @@
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class FoldTests : GameTest
@@ -8,9 +10,13 @@ public class FoldTests : GameTest
         Unlock(2);
         PlayLevel(2);
 
+        Haptics.Sent.Clear();
         Swipe(1, 3, FoldDirection.Down);
         Assert.Equal(4, ShapeAt(1, 3).shape.Tiles.Count);
         Assert.Equal(FoldDirection.Down, ShapeAt(1, 3).folded.Direction);
+        var audio = Contexts.sharedInstance.config.audio;
+        Assert.Equal(new[] { audio.Sweep, audio.Impact }, AudioSource.Played.Select(p => p.Clip));
+        Assert.Equal(new[] { ImpactFeedback.Light, ImpactFeedback.Medium }, Haptics.Sent);
 
         // LowerRight cannot fold this shape; its neighbour UpperRight can.
         Swipe(3, 2, FoldDirection.LowerRight);

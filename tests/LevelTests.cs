@@ -13,6 +13,9 @@ public class LevelTests : GameTest
         Assert.Equal(16, Game.levelShape.Tiles.Count);
         Assert.Equal(new HashSet<Vector2Int> { new Vector2Int(1, 3), new Vector2Int(2, 3) }, ShapeAt(1, 3).shape.Tiles);
         Assert.Equal(new HashSet<Vector2Int> { new Vector2Int(3, 2), new Vector2Int(4, 2) }, ShapeAt(3, 2).shape.Tiles);
+        // The palette is shifted by the level, so the image's colours give shapes 0 and 1.
+        Assert.Equal(0, ShapeAt(1, 3).shapeColor.Value);
+        Assert.Equal(1, ShapeAt(3, 2).shapeColor.Value);
         Assert.Contains("Level 3", Texts());
         Assert.NotNull(GameObject.Find("Skip"));
         Assert.NotNull(GameObject.Find("Hint"));

@@ -17,6 +17,11 @@ public class RewardedVideoTests : GameTest
         Assert.Equal(12, Object.FindObjectsOfType<HintTileView>().Length);
         Assert.Contains(FirebaseAnalytics.LoggedEvents, e => e.Name == "retry_level");
         Assert.Equal(2, Game.currentLevel.Value);
+        // A restart keeps the palette unshifted.
+        Assert.Equal(2, ShapeAt(1, 3).shapeColor.Value);
+
+        Launch();
+        Assert.True(SavegameService.Instance.IsHintEnable(2));
     }
 
     [Fact]
@@ -41,6 +46,10 @@ public class RewardedVideoTests : GameTest
         Assert.True(IsOpen("NoAdsAvailablePopUp"));
         Assert.Equal(2, Game.currentLevel.Value);
         Tap("Continue");
+        Assert.False(IsOpen("NoAdsAvailablePopUp"));
+
+        // The skip button stays disabled until the level changes, so a second tap does nothing.
+        Tap("Skip");
         Assert.False(IsOpen("NoAdsAvailablePopUp"));
     }
 }

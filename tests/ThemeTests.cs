@@ -15,6 +15,8 @@ public class ThemeTests : GameTest
         Assert.True(Contexts.sharedInstance.app.isAdTransition);
         var cover = GameObject.Find("AdTransition").GetComponent<Image>();
         Assert.InRange(cover.color.a, 0.1f, 0.99f);
+        AdNetwork.Click();
+        Assert.Contains(Firebase.Analytics.FirebaseAnalytics.LoggedEvents, e => e.Parameters.Any(p => "rewarded_video_click".Equals(p.Value)));
         Run(1);
         Assert.False(Contexts.sharedInstance.app.isAdTransition);
         Assert.False(IsOpen("AsyncLoading"));

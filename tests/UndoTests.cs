@@ -19,8 +19,11 @@ public class UndoTests : GameTest
         Swipe(1, 3, FoldDirection.Down);
         Tap("Undo");
         Assert.Equal(0, Game.undoCount.Value);
-        Assert.Contains("+", Texts());
 
+        Launch();
+        Assert.Equal(0, Game.undoCount.Value);
+        PlayLevel(2);
+        Assert.Contains("+", Texts());
         Tap("Undo");
         Assert.Equal(3, Game.undoCount.Value);
 
