@@ -2,21 +2,12 @@ using UnityEngine;
 
 public class ThemeConfig : ScriptableObject, IThemeConfig
 {
-    public Sprite AsyncLoadingBackgroundSprite;
-    public Color AsyncLoadingBackgroundColor;
-    public Color AsyncLoadingInnerColor;
-    public Color AsyncLoadingOuterColor;
-    public UiIconStyleContent InGameIcon;
-    public UiIconStyleContent SplashScreenIcon;
-    public Color LevelColor;
-    public Color EmptyTileColor;
-
-    Sprite IThemeConfig.AsyncLoadingBackgroundSprite => AsyncLoadingBackgroundSprite;
-    Color IThemeConfig.AsyncLoadingBackgroundColor => AsyncLoadingBackgroundColor;
-    Color IThemeConfig.AsyncLoadingInnerColor => AsyncLoadingInnerColor;
-    Color IThemeConfig.AsyncLoadingOuterColor => AsyncLoadingOuterColor;
-    UiIconStyleContent IThemeConfig.InGameIcon => InGameIcon;
-    UiIconStyleContent IThemeConfig.SplashScreenIcon => SplashScreenIcon;
-    Color IThemeConfig.LevelColor => LevelColor;
-    Color IThemeConfig.EmptyTileColor => EmptyTileColor;
+    public Sprite AsyncLoadingBackgroundSprite { get; set; }
+    public Color AsyncLoadingBackgroundColor { get; set; }
+    public Color AsyncLoadingInnerColor { get; set; }
+    public Color AsyncLoadingOuterColor { get; set; }
+    public UiIconStyleContent InGameIcon { get; set; }
+    public UiIconStyleContent SplashScreenIcon { get; set; }
+    public Color LevelColor { get; set; }
+    public Color EmptyTileColor { get; set; }
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => _enabled && _gameObject.activeInHierarchy;
     }
 
     /// <summary>Receives Awake, OnEnable, Start, Update, OnDisable and OnDestroy from the Engine.</summary>
@@ -64,7 +63,6 @@ namespace UnityEngine
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 
         public Transform parent { get => _parent; set => SetParent(value); }
-        public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
 
         public Vector3 TransformPoint(Vector3 point)

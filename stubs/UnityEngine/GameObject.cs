@@ -33,7 +33,6 @@ namespace UnityEngine
         }
 
         public Transform transform => _transform;
-        public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && (_transform._parent == null || _transform._parent.gameObject.activeInHierarchy);
         internal bool IsOn => _live && !_destroyed && activeInHierarchy;
 

@@ -35,17 +35,6 @@ namespace UnityEngine
                 : type.IsInstanceOfType(asset) ? asset : null;
         }
 
-        /// <summary>Every asset of type T under the folder (subfolders too), sorted by file name.</summary>
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            string dir = Path.Combine(Root, path);
-            return !Directory.Exists(dir) ? new T[0] : Directory.GetFiles(dir, "*.*", SearchOption.AllDirectories)
-                .Where(f => f.EndsWith(".json") || f.EndsWith(".png"))
-                .Select(f => Path.ChangeExtension(Path.GetRelativePath(Root, f), null).Replace('\\', '/'))
-                .Distinct().OrderBy(Path.GetFileName, StringComparer.Ordinal)
-                .Select(p => Load(p, typeof(T)) as T).Where(a => a != null).ToArray();
-        }
-
         private static Object Read(string path, Type type)
         {
             string file = Path.Combine(Root, path), name = Path.GetFileName(path);
@@ -175,32 +164,14 @@ namespace UnityEngine
                 var vector = new Vector3(F(0), F(1), v.GetArrayLength() > 2 ? F(2) : 0);
                 return t == typeof(Vector2) ? (object)(Vector2)vector : vector;
             }
-            if (t == typeof(Vector2Int))
-            {
-                return new Vector2Int(v[0].GetInt32(), v[1].GetInt32());
-            }
-            if (t == typeof(Quaternion))
-            {
-                return v.GetArrayLength() == 4 ? new Quaternion(F(0), F(1), F(2), F(3)) : Quaternion.Euler(F(0), F(1), F(2));
-            }
             if (t == typeof(AnimationCurve))
             {
                 return new AnimationCurve(v.EnumerateArray().Select(k => new Keyframe(k[0].GetSingle(), k[1].GetSingle())).ToArray());
             }
-            if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (t.IsArray)
             {
-                Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-                IList items = v.EnumerateArray().Select(x => Convert(x, e, root)).ToList();
-                if (!t.IsArray)
-                {
-                    var list = (IList)Activator.CreateInstance(t);
-                    foreach (object x in items)
-                    {
-                        list.Add(x);
-                    }
-                    return list;
-                }
-                var array = Array.CreateInstance(e, items.Count);
+                object[] items = v.EnumerateArray().Select(x => Convert(x, t.GetElementType(), root)).ToArray();
+                var array = Array.CreateInstance(t.GetElementType(), items.Length);
                 items.CopyTo(array, 0);
                 return array;
             }
