@@ -11,6 +11,7 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     private const float _frame = 1f / 30f;
+    private const string _usage = "commands: tap NAME | tap X Y | swipe X Y DIRECTION | wait SECONDS | show | quit";
 
     public static void Main()
     {
@@ -23,34 +24,41 @@ public static class Program
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
                 continue;
-            switch (words[0])
+            try
             {
-                case "tap" when words.Length == 3 && int.TryParse(words[1], out var x) && int.TryParse(words[2], out var y):
-                    Send(ShapeAt(x, y), new PointerEventData(), ExecuteEvents.pointerClickHandler);
-                    break;
-                case "tap":
-                    var name = string.Join(" ", words.Skip(1));
-                    var target = GameObject.Find(name)
-                        ?? Object.FindObjectsOfType<TextMeshProUGUI>().LastOrDefault(t => t.text == name)?.gameObject;
-                    Send(target, new PointerEventData(), ExecuteEvents.pointerClickHandler);
-                    break;
-                case "swipe":
-                    var direction = Enum.Parse<FoldDirection>(words[3], true).ToVector2();
-                    Send(ShapeAt(int.Parse(words[1]), int.Parse(words[2])), new PointerEventData { delta = direction },
-                        ExecuteEvents.beginDragHandler);
-                    break;
-                case "wait":
-                    Run(float.Parse(words[1], CultureInfo.InvariantCulture));
-                    break;
-                case "show":
-                    Show();
-                    break;
-                case "quit":
-                    Object.Destroy(controller);
-                    return;
-                default:
-                    Console.WriteLine("commands: tap NAME | tap X Y | swipe X Y DIRECTION | wait SECONDS | show | quit");
-                    break;
+                switch (words[0])
+                {
+                    case "tap" when words.Length == 3 && int.TryParse(words[1], out var x) && int.TryParse(words[2], out var y):
+                        Send(ShapeAt(x, y), new PointerEventData(), ExecuteEvents.pointerClickHandler);
+                        break;
+                    case "tap":
+                        var name = string.Join(" ", words.Skip(1));
+                        var target = GameObject.Find(name)
+                            ?? Object.FindObjectsOfType<TextMeshProUGUI>().LastOrDefault(t => t.text == name)?.gameObject;
+                        Send(target, new PointerEventData(), ExecuteEvents.pointerClickHandler);
+                        break;
+                    case "swipe":
+                        var direction = Enum.Parse<FoldDirection>(words[3], true).ToVector2();
+                        Send(ShapeAt(int.Parse(words[1]), int.Parse(words[2])), new PointerEventData { delta = direction },
+                            ExecuteEvents.beginDragHandler);
+                        break;
+                    case "wait":
+                        Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                        break;
+                    case "show":
+                        Show();
+                        break;
+                    case "quit":
+                        Object.Destroy(controller);
+                        return;
+                    default:
+                        Console.WriteLine(_usage);
+                        break;
+                }
+            }
+            catch (Exception e) when (e is FormatException or IndexOutOfRangeException or ArgumentException)
+            {
+                Console.WriteLine(_usage);
             }
             Run(1.5f);
         }
@@ -67,7 +75,7 @@ public static class Program
         where T : IEventSystemHandler
     {
         if (target == null || ExecuteEvents.ExecuteHierarchy(target, data, handler) == null)
-            Console.WriteLine("nothing to tap there");
+            Console.WriteLine("nothing there");
     }
 
     private static GameObject ShapeAt(int x, int y)
