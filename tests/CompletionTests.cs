@@ -38,6 +38,8 @@ public class CompletionTests : GameTest
         Assert.True(IsOpen("LevelCompletePopup"));
         Assert.Contains(FirebaseAnalytics.LoggedEvents, e => e.Name == "level_complete");
         Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), ps => ps.isPlaying);
+        // The ripple dips the tiles diagonal by diagonal.
+        Assert.Contains(Object.FindObjectsOfType<ShapeTileView>(), tile => tile.transform.position.z < 0.45f);
 
         Tap("Continue", 0.5f);
         Assert.True(AdNetwork.IsShowing);
