@@ -19,8 +19,9 @@ public class Shape
     {
         get
         {
-            int minX = Cells.Min(c => c.x), minY = Cells.Min(c => c.y);
-            return new RectInt(minX, minY, Cells.Max(c => c.x) - minX + 1, Cells.Max(c => c.y) - minY + 1);
+            var cells = Cells.ToArray();
+            int minX = cells.Min(c => c.x), minY = cells.Min(c => c.y);
+            return new RectInt(minX, minY, cells.Max(c => c.x) - minX + 1, cells.Max(c => c.y) - minY + 1);
         }
     }
 
