@@ -11,6 +11,7 @@ public class BottomUiView : MonoBehaviour, IAnyCurrentLevelListener, IAnyLevelCo
     private CanvasGroup _canvasGroup;
 
     private Contexts _contexts;
+    private GameEntity _listener;
 
     private void Start()
     {
@@ -21,9 +22,9 @@ public class BottomUiView : MonoBehaviour, IAnyCurrentLevelListener, IAnyLevelCo
             button.Setup(_contexts);
         }
 
-        GameEntity entity = _contexts.game.CreateEntity();
-        entity.AddAnyCurrentLevelListener(this);
-        entity.AddAnyLevelCompleteListener(this);
+        _listener = _contexts.game.CreateEntity();
+        _listener.AddAnyCurrentLevelListener(this);
+        _listener.AddAnyLevelCompleteListener(this);
 
         var level = SavegameService.Instance.HighestLevel;
         // Runs the level check once at start with the saved highest level, before any level event
@@ -31,9 +32,15 @@ public class BottomUiView : MonoBehaviour, IAnyCurrentLevelListener, IAnyLevelCo
         OnAnyCurrentLevel(null, level);
     }
 
+    private void OnDestroy()
+    {
+        _listener?.Destroy();
+    }
+
     private void Hide()
     {
         // Buttons are deactivated only after the fade finishes, so they stay visible while fading.
+        _canvasGroup.DOKill();
         _canvasGroup.DOFade(0, .5f).OnComplete(() =>
         {
             foreach (var button in _bottomUiButtons)
@@ -45,6 +52,8 @@ public class BottomUiView : MonoBehaviour, IAnyCurrentLevelListener, IAnyLevelCo
 
     private void Show()
     {
+        // A fade still running is dropped, so a pending hide cannot deactivate the shown buttons.
+        _canvasGroup.DOKill();
         _canvasGroup.DOFade(1, .5f);
         foreach (var button in _bottomUiButtons)
         {

@@ -85,7 +85,7 @@ public class LevelView : UnityView,
         float viewScale = screenHeight/(screenHeight - _contexts.app.safeArea.Top - _contexts.app.safeArea.Bottom);
 
         float distHeight = ((float) bounds.height + 1) * 0.55f / Mathf.Tan(angle / 2) * viewScale;
-        float distWidth = ((float) bounds.width + 1) * 0.4f / Mathf.Tan(angle / 2 * mainCamera.aspect);
+        float distWidth = ((float) bounds.width + 1) * 0.4f / (Mathf.Tan(angle / 2) * mainCamera.aspect);
 
         float dist = Mathf.Max(distHeight, distWidth);
         // Keeps the camera at least 3 units away, so small levels are not shown too large.

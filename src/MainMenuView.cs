@@ -10,6 +10,8 @@ public class MainMenuView : UnityView, IAnyCloseAllPopupsListener, IAnyAdsDisabl
 
     static IapService _iapService => IapService.Instance;
 
+    AppEntity _adsDisabledListener;
+
     void Awake()
     {
         _playButton.AddClickListener((btn) => Play());
@@ -26,7 +28,13 @@ public class MainMenuView : UnityView, IAnyCloseAllPopupsListener, IAnyAdsDisabl
         _rateUsButton.AddClickListener(btn => AppRating.Rate());
         
         // Registered in Awake, before Link runs.
-        Contexts.sharedInstance.app.CreateEntity().AddAnyAdsDisabledListener(this);
+        _adsDisabledListener = Contexts.sharedInstance.app.CreateEntity();
+        _adsDisabledListener.AddAnyAdsDisabledListener(this);
+    }
+
+    void OnDestroy()
+    {
+        _adsDisabledListener.Destroy();
     }
 
     void Play()

@@ -356,9 +356,11 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
     /// </summary>
     public void OnShapeComplete(GameEntity entity)
     {
-        // Always takes the non-classic palette, unlike the normal colour update.
-        Color color = _contexts.config.view.ShapeColors[
-            _linkedEntity.shapeColor.Value % _contexts.config.view.ShapeColors.Length];
+        // Takes the same palette as the normal colour update: the classic one below level 150.
+        var colors = _contexts.game.currentLevel.Value < 150
+            ? _contexts.config.view.ClassicShapeColors
+            : _contexts.config.view.ShapeColors;
+        Color color = colors[_linkedEntity.shapeColor.Value % colors.Length];
 
         DOTween.Sequence()
             .AppendInterval(0.7f)
@@ -404,6 +406,8 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
 
         FoldDirection foldingDir = _contexts.config.game.TutorialSteps[level].Folds[step];
 
+        // The previous step's loop is completed, so its pivot is destroyed before the rebuild.
+        _foldTutorialTween?.Kill(true);
         foreach (var v in _tutorialTiles.Values)
         {
             Destroy(v.gameObject);

@@ -14,7 +14,7 @@ public class SpriteToArrayTest : MonoBehaviour
         // Ten degrees are taken off the field of view as a margin around the cube.
         float alpha = (_camera.fieldOfView - 10f) * Mathf.Deg2Rad;
         var hDist = _cube.localScale.y / 2 / Mathf.Tan(alpha / 2);
-        var wDist = _cube.localScale.x / 2 / Mathf.Tan((alpha / 2) * _camera.aspect);
+        var wDist = _cube.localScale.x / 2 / (Mathf.Tan(alpha / 2) * _camera.aspect);
 
         // The camera backs off to whichever distance fits both height and width.
         var posZ = Mathf.Max(hDist, wDist);

@@ -1,4 +1,5 @@
 using Firebase.Analytics;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,9 @@ public class CompletionTests : GameTest
     {
         Unlock(2);
         PlayLevel(2);
+        // The palette of levels from 150 on differs from the classic one these levels use.
+        var view = Contexts.sharedInstance.config.view;
+        view.ShapeColors = new Color[view.ShapeColors.Length];
         Swipe(1, 3, FoldDirection.Down);
         Swipe(1, 3, FoldDirection.Down);
         Swipe(3, 2, FoldDirection.UpperRight);
@@ -40,6 +44,11 @@ public class CompletionTests : GameTest
         Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), ps => ps.isPlaying);
         // The ripple dips the tiles diagonal by diagonal.
         Assert.Contains(Object.FindObjectsOfType<ShapeTileView>(), tile => tile.transform.position.z < 0.45f);
+        // The completion flash ends on the shape's own colour.
+        Run(0.5f);
+        var block = new MaterialPropertyBlock();
+        ShapeAt(1, 3).view.Value.gameObject.GetComponent<ShapeView>().Tiles.Values.First().Renderer.GetPropertyBlock(block);
+        Assert.True(view.ClassicShapeColors[ShapeAt(1, 3).shapeColor.Value] == block.GetColor("_Color"));
 
         Tap("Continue", 0.5f);
         Assert.True(AdNetwork.IsShowing);

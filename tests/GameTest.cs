@@ -67,11 +67,11 @@ public abstract class GameTest : IDisposable
         return Game.GetEntities(GameMatcher.Shape).Single(e => !e.isDestroyed && e.shape.Tiles.Contains(new Vector2Int(x, y)));
     }
 
-    protected static void Swipe(int x, int y, FoldDirection direction)
+    protected static void Swipe(int x, int y, FoldDirection direction, float seconds = 1)
     {
         ExecuteEvents.Execute(ShapeAt(x, y).view.Value.gameObject,
             new PointerEventData { delta = direction.ToVector2() }, ExecuteEvents.beginDragHandler);
-        Run(1);
+        Run(seconds);
     }
 
     /// <summary>

@@ -27,4 +27,20 @@ public class LevelTests : GameTest
         Assert.Contains("Level 6", Texts());
         Assert.Null(GameObject.Find("Skip"));
     }
+
+    [Fact]
+    public void ContinuingRightAfterTheLevelIsCompleteKeepsTheBottomButtons()
+    {
+        AdNetwork.HasAd = false;
+        Unlock(2);
+        PlayLevel(2);
+        Swipe(1, 3, FoldDirection.Down);
+        Swipe(1, 3, FoldDirection.Down);
+        Swipe(3, 2, FoldDirection.UpperRight);
+        Swipe(3, 2, FoldDirection.Down, 0.1f);
+        Tap("Continue");
+
+        Assert.Equal(3, Game.currentLevel.Value);
+        Assert.NotNull(GameObject.Find("Skip"));
+    }
 }

@@ -14,6 +14,8 @@ public class MenuTests : GameTest
         Tap("Pause");
         Assert.True(Game.isPause);
         Assert.True(IsOpen("MainMenu"));
+        // The first menu, closed when the level started, no longer listens.
+        Assert.Single(Contexts.sharedInstance.app.GetEntities(), e => e.HasComponent(AppComponentsLookup.AnyAdsDisabledListener));
 
         var ratings = AppRating.Requests;
         Tap("RateUs");
