@@ -64,9 +64,7 @@ public class FoldShapeSystem : ReactiveSystem<GameEntity>
 				{
 					FoldShape(entity, foldedTiles, foldDirection);
 					entity.RemoveFold();
-					// Returns after the first successful fold, so any other queued entities in
-					// this batch keep their Fold component until the collector fires again.
-					return;
+					continue;
 				}
 
 				// When the requested fold fails for any reason, the alternative direction gets one
@@ -78,7 +76,7 @@ public class FoldShapeSystem : ReactiveSystem<GameEntity>
 				{
 					FoldShape(entity, alternativeFoldedTiles, alternativeFoldDirection);
 					entity.RemoveFold();
-					return;
+					continue;
 				}
 
 				// Do fail fold

@@ -6,6 +6,7 @@ public class HintButtonView : BottomUiButton, IAnyLevelCompleteListener, IAnyCur
 {
     [SerializeField]
     private Image _overlayImage;
+    private GameEntity _listener;
 
     public override void Setup(Contexts contexts)
     {
@@ -15,13 +16,18 @@ public class HintButtonView : BottomUiButton, IAnyLevelCompleteListener, IAnyCur
         _button.AddClickListener(_ => Click());
 
         GameContext gameContext = contexts.game;
-        var entity = gameContext.CreateEntity();
-        entity.AddAnyLevelCompleteListener(this);
-        entity.AddAnyCurrentLevelListener(this);
+        _listener = gameContext.CreateEntity();
+        _listener.AddAnyLevelCompleteListener(this);
+        _listener.AddAnyCurrentLevelListener(this);
         
         // The button starts enabled only when no entity is already showing the hint.
         bool isButtonEnabled = gameContext.GetEntities(GameMatcher.ShowHint).Length == 0;
         SetEnabled(isButtonEnabled);
+    }
+
+    private void OnDestroy()
+    {
+        _listener?.Destroy();
     }
 
     private void Click()

@@ -96,9 +96,8 @@ public class HintUIView : MonoBehaviour, IAnyShowHintListener, IAnyShowHintRemov
         {
             HintButton.gameObject.SetActive(false);
             HintButton.IsEnabled = false;
-            // Kill(true) completes the pending show call at once, so it runs with the previous
-            // level's show value before it is replaced.
-            _showDelayedTween?.Kill(true);
+            // The pending show call of the previous level is dropped, not run.
+            _showDelayedTween?.Kill();
             _showDelayedTween = DOVirtual.DelayedCall(10, () =>
             {
                 HintButton.gameObject.SetActive(show);

@@ -4,6 +4,7 @@ using UnityEngine;
 public class LevelCompleteParticles : MonoBehaviour, IAnyLevelCompleteListener {
     [SerializeField]
     private ParticleSystem[] _particleSystems;
+    private GameEntity _listener;
 
     public void OnAnyLevelComplete(GameEntity entity)
     {
@@ -26,7 +27,11 @@ public class LevelCompleteParticles : MonoBehaviour, IAnyLevelCompleteListener {
     } 
 
     void Awake() {
-        GameEntity entity = Contexts.sharedInstance.game.CreateEntity();
-        entity.AddAnyLevelCompleteListener(this);
+        _listener = Contexts.sharedInstance.game.CreateEntity();
+        _listener.AddAnyLevelCompleteListener(this);
+    }
+
+    void OnDestroy() {
+        _listener.Destroy();
     }
 }

@@ -5,9 +5,17 @@ using UnityEngine;
 
 public class LevelCompleteView : MonoBehaviour, IAnyLevelCompleteListener
 {
+	private GameEntity _listener;
+
 	private void Awake()
 	{
-		Contexts.sharedInstance.game.CreateEntity().AddAnyLevelCompleteListener(this);
+		_listener = Contexts.sharedInstance.game.CreateEntity();
+		_listener.AddAnyLevelCompleteListener(this);
+	}
+
+	private void OnDestroy()
+	{
+		_listener.Destroy();
 	}
 
 	public void OnAnyLevelComplete(GameEntity entity)
@@ -35,8 +43,8 @@ public class LevelCompleteView : MonoBehaviour, IAnyLevelCompleteListener
 
 			var delay = 0f;
 			// The loop bound over-covers the x+y diagonal range, and positions with no tile are
-			// skipped.
-			for (var y = minY; y <= Max(maxX, maxY) * 2; y++)
+			// skipped; with negative x the diagonals start below minY.
+			for (var y = Mathf.Min(minY, minX + minY); y <= Max(maxX, maxY) * 2; y++)
 			{
 				delay += 0.1f;
 

@@ -20,8 +20,8 @@ public class LevelSelectorView
     {
         base.Link(contexts, entity);
 
-        // Items are built once on the first Link. Later links refresh only the lock and star
-        // state; blink is set only here.
+        // Items are built once on the first Link. Later links refresh the lock, star and blink
+        // state.
         if (_levelItemViews == null)
         {
             _levelItemViews = new List<LevelItemView>();
@@ -43,6 +43,7 @@ public class LevelSelectorView
             {
                 _levelItemViews[i].SetActive(i <= SavegameService.Instance.HighestLevel);
                 _levelItemViews[i].SetStar(i < SavegameService.Instance.HighestLevel);
+                _levelItemViews[i].SetBlink(i == SavegameService.Instance.HighestLevel);
             }
         }
 

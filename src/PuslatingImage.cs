@@ -21,6 +21,11 @@ public class PuslatingImage : MonoBehaviour, IAnyThemeConfigListener
         _configListener.AddAnyThemeConfigListener(this);
     }
 
+    private void OnDestroy()
+    {
+        _configListener.Destroy();
+    }
+
     private void Update()
     {
         _image.color = Color.Lerp(_toFadeColor, _color, 0.75f + 0.25f * Mathf.Sin(_frequency * Time.time));

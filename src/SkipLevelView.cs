@@ -4,6 +4,8 @@ public class SkipLevelView : BottomUiButton,
     IAnyCurrentLevelListener, 
     IAnyLevelCompleteListener
 {
+    private GameEntity _listener;
+
     public override void Setup(Contexts contexts)
     {
         base.Setup(contexts);
@@ -12,9 +14,14 @@ public class SkipLevelView : BottomUiButton,
             SkipLevel();
         });
 
-        var entity = _contexts.game.CreateEntity();
-        entity.AddAnyCurrentLevelListener(this);
-        entity.AddAnyLevelCompleteListener(this);
+        _listener = _contexts.game.CreateEntity();
+        _listener.AddAnyCurrentLevelListener(this);
+        _listener.AddAnyLevelCompleteListener(this);
+    }
+
+    private void OnDestroy()
+    {
+        _listener?.Destroy();
     }
 
     private void SkipLevel()

@@ -7,6 +7,7 @@ public class TutorialView : MonoBehaviour, IAnyTutorialListener, IAnyTutorialRem
     [SerializeField] GameObject _level;
 
     DG.Tweening.Tween _fingerTween;
+    GameEntity _listener;
 
     /// <summary>
     /// Each listener is registered before its current state is replayed, so a view created
@@ -14,21 +15,25 @@ public class TutorialView : MonoBehaviour, IAnyTutorialListener, IAnyTutorialRem
     /// </summary>
     void Awake() {
         var context = Contexts.sharedInstance.game;
-        var entity = context.CreateEntity();
-        entity.AddAnyTutorialListener(this);
+        _listener = context.CreateEntity();
+        _listener.AddAnyTutorialListener(this);
         if (context.isTutorial) {
             OnAnyTutorial(context.tutorialEntity);
         }
-        entity.AddAnyTutorialRemovedListener(this);
-        entity.AddAnyTutorialStepListener(this);
+        _listener.AddAnyTutorialRemovedListener(this);
+        _listener.AddAnyTutorialStepListener(this);
         if (context.hasTutorialStep) {
             OnAnyTutorialStep(context.tutorialStepEntity, context.tutorialStep.Level, context.tutorialStep.Step);
         }
-        entity.AddAnyCurrentLevelListener(this);
+        _listener.AddAnyCurrentLevelListener(this);
         if (context.hasCurrentLevel) {
             OnAnyCurrentLevel(context.currentLevelEntity, context.currentLevel.Value);
         }
-        entity.AddAnyLevelCompleteListener(this);
+        _listener.AddAnyLevelCompleteListener(this);
+    }
+
+    void OnDestroy() {
+        _listener.Destroy();
     }
 
     public void OnAnyTutorial(GameEntity entity) {

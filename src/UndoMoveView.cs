@@ -19,6 +19,7 @@ public class UndoMoveView : BottomUiButton,
     [SerializeField] private TextMeshProUGUI _undoButtonText;
 
     private Tween _showHideTween;
+    private GameEntity _listener;
 
     public override void Setup(Contexts contexts)
     {
@@ -29,11 +30,11 @@ public class UndoMoveView : BottomUiButton,
         });
 
         _contexts = contexts;
-        var entity = _contexts.game.CreateEntity();
-        entity.AddAnyLevelCompleteListener(this);
-        entity.AddAnyLevelStepsListener(this);
-        entity.AddAnyUndoCountListener(this);
-        entity.AddAnyCurrentLevelListener(this);
+        _listener = _contexts.game.CreateEntity();
+        _listener.AddAnyLevelCompleteListener(this);
+        _listener.AddAnyLevelStepsListener(this);
+        _listener.AddAnyUndoCountListener(this);
+        _listener.AddAnyCurrentLevelListener(this);
         
         if (_contexts.game.hasUndoCount)
         {
@@ -43,6 +44,11 @@ public class UndoMoveView : BottomUiButton,
         }
 
         gameObject.SetActive(false);
+    }
+
+    private void OnDestroy()
+    {
+        _listener?.Destroy();
     }
 
     private void Undo()
