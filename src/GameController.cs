@@ -66,6 +66,6 @@ public class GameController : MonoBehaviour
 
     private void OnDestroy()
     {
-        TrackingService.Instance.TracKSessionEnd((int) Time.time);
+        TrackingService.Instance.TrackSessionEnd((int) Time.time);
     }
 }

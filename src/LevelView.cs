@@ -15,7 +15,7 @@ public class LevelView : UnityView,
 
     private Renderer _levelMeshRenderer;
     private Renderer _backgroundMeshRenderer;
-    private readonly Vector2 _sizeEplsilon = new Vector2(0.001f, 0.001f);
+    private readonly Vector2 _sizeEpsilon = new Vector2(0.001f, 0.001f);
     [SerializeField]  private HintTileView _hintTilePrefab;
     private MaterialPropertyBlock _mpb;
     private ConfigEntity _configListener;

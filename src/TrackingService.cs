@@ -111,7 +111,7 @@ public class TrackingService {
         }
     }
 
-    public void TracKSessionEnd(int duration) {
+    public void TrackSessionEnd(int duration) {
         foreach (var tracker in _tracker) {
             tracker.TrackSessionEnd(duration);
         }

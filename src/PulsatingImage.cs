@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class PuslatingImage : MonoBehaviour, IAnyThemeConfigListener
+public class PulsatingImage : MonoBehaviour, IAnyThemeConfigListener
 {
     [SerializeField] private Image _image;
     [SerializeField] private float _frequency;
