@@ -125,15 +125,15 @@ public sealed class CompleteShapeSystem : ReactiveSystem<GameEntity>
             foreach (var pos in points)
             {
                 var sign = isRisingAxis ? 1 : -1;
-                // For LowerLeft with pivot (2,1) and tile (0,0): length 2, double1 1, int1 1,
-                // target (4,1).
+                // For LowerLeft with pivot (2,1) and tile (0,0): length 2, halfLength 1,
+                // lengthAdjust 1, target (4,1).
                 var length = pivotPos.x + direction.x + sign * (pivotPos.y + direction.y) - sign * pos.y - pos.x;
                 // Float division so odd lengths round up; -3 gives -1.
-                var double1 = Math.Ceiling(length / 2f);
+                var halfLength = Math.Ceiling(length / 2f);
                 // 1 for even lengths, 0 for odd; Abs is needed because % keeps a negative sign.
-                var int1 = 1 - Math.Abs(length) % 2;
-                var nextPosX = pos.x + length + double1 + int1;
-                var nextPosY = pos.y + sign * double1;
+                var lengthAdjust = 1 - Math.Abs(length) % 2;
+                var nextPosX = pos.x + length + halfLength + lengthAdjust;
+                var nextPosY = pos.y + sign * halfLength;
                 var tile = new Vector2Int((int) nextPosX, (int) nextPosY);
                 if (!_contexts.game.levelShape.Tiles.Contains(tile) ||
                     _shapeEntityBuffer.Any(e => e.shape.Tiles.Contains(tile)))

@@ -201,11 +201,11 @@ public class FoldShapeSystem : ReactiveSystem<GameEntity>
 			return new FoldResult(isAllowed, overlap);
 		}
 
-		// Diagonal folds mirror along a skewed axis, so c flips the sign of the y contribution
-		// between the two diagonal families.
-		var rightPart = foldDirection == FoldDirection.UpperRight || foldDirection == FoldDirection.LowerLeft;
+		// Diagonal folds mirror along a skewed axis, so sign flips the y contribution between the
+		// two diagonal families.
+		var isRisingAxis = foldDirection == FoldDirection.UpperRight || foldDirection == FoldDirection.LowerLeft;
 
-		if (rightPart)
+		if (isRisingAxis)
 		{
 			nearestPoint = foldDirection == FoldDirection.UpperRight
 				? points.OrderByDescending(pos => pos.x).ThenByDescending(pos => pos.y).First()
@@ -222,20 +222,20 @@ public class FoldShapeSystem : ReactiveSystem<GameEntity>
 
 		foreach (Vector2Int pos in points)
 		{
-			var c = rightPart ? 1 : -1;
+			var sign = isRisingAxis ? 1 : -1;
 
-			var deltaX = nearestPoint.x + foldDirectionVector.x + c * (nearestPoint.y + foldDirectionVector.y) -
-			             c * pos.y - pos.x;
+			var deltaX = nearestPoint.x + foldDirectionVector.x + sign * (nearestPoint.y + foldDirectionVector.y) -
+			             sign * pos.y - pos.x;
 			// The odd/even adjustment keeps mirrored triangles on the correct orientation. For
-			// example, deltaX=3 gives tmp 2 and adjust 0, and deltaX=2 gives tmp 1 and adjust 1.
-			var deltaXTmp = Mathf.CeilToInt(deltaX / 2f);
+			// example, deltaX=3 gives half 2 and adjust 0, and deltaX=2 gives half 1 and adjust 1.
+			var halfDeltaX = Mathf.CeilToInt(deltaX / 2f);
 			var deltaXAdjust = 1 - Mathf.Abs(deltaX) % 2;
-			var x = pos.x + deltaX + deltaXTmp + deltaXAdjust;
+			var x = pos.x + deltaX + halfDeltaX + deltaXAdjust;
 
-			var deltaY = c * deltaXTmp;
+			var deltaY = sign * halfDeltaX;
 			var y = pos.y + deltaY;
 			
-			var tile = new Vector2Int((int)x, (int)y);
+			var tile = new Vector2Int(x, y);
 			foldedPoints.Add(tile);
 
 			if (!_contexts.game.levelShape.Tiles.Contains(tile)

@@ -510,7 +510,7 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
         {
             // For a vertical fold the hinge row is the topmost or bottommost row; with several
             // tiles there, the one whose triangle orientation lies on the folded edge is chosen.
-            int extremeY = foldDirection == FoldDirection.Up ? points.Max(pos => pos.y) : points.Min(copy => copy.y);
+            int extremeY = foldDirection == FoldDirection.Up ? points.Max(pos => pos.y) : points.Min(pos => pos.y);
             IEnumerable<Vector2Int> extremeYArray = points.Where(pos => pos.y == extremeY);
             if (extremeYArray.Count() > 1)
             {
@@ -533,8 +533,8 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
         else
         {
             // Diagonal folds pick the hinge as the extreme tile in x, ties broken by y.
-            bool leftFold = foldDirection == FoldDirection.UpperRight || foldDirection == FoldDirection.LowerLeft;
-            if (leftFold)
+            bool isRisingAxis = foldDirection == FoldDirection.UpperRight || foldDirection == FoldDirection.LowerLeft;
+            if (isRisingAxis)
             {
                 hinge = foldDirection == FoldDirection.UpperRight
                     ? points.OrderByDescending(pos => pos.x).ThenByDescending(pos => pos.y).First()
@@ -549,16 +549,16 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
 
             foreach (Vector2Int pos in points)
             {
-                int lfCoeff = leftFold ? 1 : -1;
+                int sign = isRisingAxis ? 1 : -1;
                 // d is the diagonal distance from the tile to the hinge edge; its half, rounded
                 // up, and its parity shift x and y, because triangles alternate in direction along
                 // a row.
-                var d = (hinge.x + foldedPos.x) + lfCoeff * (hinge.y + foldedPos.y) - lfCoeff * pos.y - pos.x;
-                var tmp = System.Math.Ceiling(d / 2f);
-                var par = 1 - System.Math.Abs(d) % 2;
-                var xVec = (pos.x + d) + tmp + par;
-                var yVec = (pos.y + lfCoeff * tmp);
-                var newPos = new Vector2Int((int) xVec, (int) yVec);
+                var d = (hinge.x + foldedPos.x) + sign * (hinge.y + foldedPos.y) - sign * pos.y - pos.x;
+                var halfD = System.Math.Ceiling(d / 2f);
+                var parity = 1 - System.Math.Abs(d) % 2;
+                var newX = (pos.x + d) + halfD + parity;
+                var newY = (pos.y + sign * halfD);
+                var newPos = new Vector2Int((int) newX, (int) newY);
                 foldedTiles.Add(newPos);
             }
         }

@@ -38,10 +38,10 @@ public class UnfoldShapeSystem : ReactiveSystem<GameEntity>
 			{
 				// A list copy is used so the removals do not touch the current component's set
 				// before ReplaceShape.
-				var tmp = new List<Vector2Int>(entity.shape.Tiles);
+				var remainingTiles = new List<Vector2Int>(entity.shape.Tiles);
 				foreach (Vector2Int unfoldTile in entity.unfold.Tiles)
 				{
-					tmp.Remove(unfoldTile);
+					remainingTiles.Remove(unfoldTile);
 				}
 
 				// Folded is removed before Unfolded is set, so no listener sees both at once.
@@ -51,7 +51,7 @@ public class UnfoldShapeSystem : ReactiveSystem<GameEntity>
 				}
 
 				entity.ReplaceUnfolded(entity.unfold.Direction, entity.unfold.FoldingPoint);
-				entity.ReplaceShape(new HashSet<Vector2Int>(tmp));
+				entity.ReplaceShape(new HashSet<Vector2Int>(remainingTiles));
 			}
 
 			// The Unfold component is always cleared, even after the level is complete, so it
