@@ -59,7 +59,6 @@ public class LevelItemView : MonoBehaviour,
             _backgroundImage.color = Color.Lerp(_color, Color.black, 0.3f).SetA(0.5f);
             _levelText.color = Color.Lerp(
                     _color, Color.white, 0.5f)
-                .SetA(0.5f)
                 .SetA(0.5f);
         }
     }

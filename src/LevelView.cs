@@ -84,8 +84,8 @@ public class LevelView : UnityView,
         // height.
         float viewScale = screenHeight/(screenHeight - _contexts.app.safeArea.Top - _contexts.app.safeArea.Bottom);
 
-        float distHeight = ((float) bounds.height + 1) * 0.55f / Mathf.Tan(angle / 2) * viewScale;
-        float distWidth = ((float) bounds.width + 1) * 0.4f / (Mathf.Tan(angle / 2) * mainCamera.aspect);
+        float distHeight = (bounds.height + 1) * 0.55f / Mathf.Tan(angle / 2) * viewScale;
+        float distWidth = (bounds.width + 1) * 0.4f / (Mathf.Tan(angle / 2) * mainCamera.aspect);
 
         float dist = Mathf.Max(distHeight, distWidth);
         // Keeps the camera at least 3 units away, so small levels are not shown too large.
@@ -193,13 +193,13 @@ public class LevelView : UnityView,
             triangleIndex++;
         }
 
-        var savebgMesh = new Mesh();
-        savebgMesh.SetVertices(vertices);
-        savebgMesh.SetUVs(0, uv);
-        savebgMesh.SetTriangles(indices, 0);
-        savebgMesh.SetNormals(normals);
+        var backgroundMesh = new Mesh();
+        backgroundMesh.SetVertices(vertices);
+        backgroundMesh.SetUVs(0, uv);
+        backgroundMesh.SetTriangles(indices, 0);
+        backgroundMesh.SetNormals(normals);
         var backgroundMeshGameobject = new GameObject("Background Mesh", typeof(MeshFilter), typeof(MeshRenderer));
-        backgroundMeshGameobject.GetComponent<MeshFilter>().mesh = savebgMesh;
+        backgroundMeshGameobject.GetComponent<MeshFilter>().mesh = backgroundMesh;
         _backgroundMeshRenderer = backgroundMeshGameobject.GetComponent<MeshRenderer>();
         _backgroundMeshRenderer.material = _backgroundMaterial;
         backgroundMeshGameobject.transform.SetParent(transform);

@@ -68,8 +68,7 @@ public class ShapeProvider
         {
             if (shape.Bounds.width > _thresholdSize.x)
             {
-                var randDirection = Random.Range(0, 2) == 0 ? FoldDirection.Up : FoldDirection.Down;
-                return randDirection;
+                return Random.Range(0, 2) == 0 ? FoldDirection.Up : FoldDirection.Down;
             }
 
             return _foldDirections[Random.Range(0, _foldDirections.Length)];

@@ -35,8 +35,7 @@ public class SkipLevelView : BottomUiButton,
             {
                 // Reads the shared contexts, not _contexts, and starts the next level number.
                 var level = Contexts.sharedInstance.game.currentLevel.Value;
-                var ie = Contexts.sharedInstance.input.CreateEntity();
-                ie.AddStartLevel(level + 1, false);
+                Contexts.sharedInstance.input.CreateEntity().AddStartLevel(level + 1, false);
                 TrackingService.Instance.TrackSkipLevel(level);
             }
         }, () => {});

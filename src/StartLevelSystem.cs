@@ -112,7 +112,7 @@ public class StartLevelSystem : ReactiveSystem<InputEntity>, IInitializeSystem {
         // solved shape key i in the hint.
         HashSet<Vector2Int> levelPositions = GetLevelTiles(level, out var shapes, levelSprite, _shapeColors);
 
-        var levelTiles = GetLevelTiles(level, out var solvedShapes, levelSprite, solvedShapeColors);
+        GetLevelTiles(level, out var solvedShapes, levelSprite, solvedShapeColors);
 
         CreateLevel(levelPositions, solvedShapes).isShowHint = _savegameService.IsHintEnable(level);
 

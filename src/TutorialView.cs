@@ -46,13 +46,13 @@ public class TutorialView : MonoBehaviour, IAnyTutorialListener, IAnyTutorialRem
         _finger.SetActive(false);
     }
 
-    public void OnAnyTutorialStep(GameEntity entity, int value, int step) {
+    public void OnAnyTutorialStep(GameEntity entity, int level, int step) {
         _fingerTween?.Kill();
         // Throws if the level or step is outside the configured tutorial steps.
-        var direction = Contexts.sharedInstance.config.game.TutorialSteps[value].Folds[step].ToVector2();
+        var direction = Contexts.sharedInstance.config.game.TutorialSteps[level].Folds[step].ToVector2();
         var startPos = Vector3.zero;
         // Start positions are hand-placed for levels 0 to 4. Any other level starts at the origin.
-        switch (value) {
+        switch (level) {
             case 0:
                 startPos = new Vector3(0.58f, 0.84f);
                 break;

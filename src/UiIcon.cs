@@ -60,7 +60,6 @@ public class UiIcon : MonoBehaviour, IThemeable
     void OnEnable()
     {
         AddThemeEventListeners();
-        var contexts = Contexts.sharedInstance;
         UpdateState();
     }
 
