@@ -48,14 +48,13 @@ public class LevelSelectorView
         }
 
         var count = _contexts.config.level.LevelTextures.Length;
-        var value = SavegameService.Instance.HighestLevel;
+        var highestLevel = SavegameService.Instance.HighestLevel;
         // Example: HighestLevel 5 of 20 gives 0.25, so the target is 0.75. A normalized position
         // of 1 is the top, so later progress scrolls further down.
-        var progress = (float) value / count;
+        var progress = (float) highestLevel / count;
         DOVirtual.DelayedCall(0.1f, () =>
         {
-            var to = 1f - progress;
-            _scrollRect.DOVerticalNormalizedPos(to, 0.5f);
+            _scrollRect.DOVerticalNormalizedPos(1f - progress, 0.5f);
         });
 
         GetComponent<UiScreen>().Show();

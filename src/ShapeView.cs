@@ -93,7 +93,7 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
         centroid /= tiles.Count;
         transform.position = ((Vector3) centroid).SetZ(transform.position.z);
 
-        Vector2 TrianglePositionMultiplier = _contexts.config.game.TrianglePositionMultiplier;
+        Vector2 triangleMultiplier = _contexts.config.game.TrianglePositionMultiplier;
         var movedTiles = new Dictionary<Vector2Int, ShapeTileView>();
         foreach (Vector2Int pos in _tiles.Keys.ToArray())
         {
@@ -109,8 +109,8 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
                 tile.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, flip ? 180 : 0);
                 // Removed tiles are snapped back to their grid spot first so an unfold starts from
                 // the last drawn layout.
-                tile.transform.position = new Vector3(pos.x * TrianglePositionMultiplier.x,
-                    pos.y * TrianglePositionMultiplier.y, transform.position.z);
+                tile.transform.position = new Vector3(pos.x * triangleMultiplier.x,
+                    pos.y * triangleMultiplier.y, transform.position.z);
             }
         }
 
@@ -127,8 +127,8 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
 
             bool flip = (pos.x + pos.y) % 2 != 0;
             tile.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, flip ? 180 : 0);
-            tile.transform.position = new Vector3(pos.x * TrianglePositionMultiplier.x,
-                pos.y * TrianglePositionMultiplier.y, transform.position.z);
+            tile.transform.position = new Vector3(pos.x * triangleMultiplier.x,
+                pos.y * triangleMultiplier.y, transform.position.z);
         }
 
         // A fold flips in only the new tiles, an unfold flips out the removed ones, and any other
@@ -310,7 +310,7 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
     public void OnFoldFail(GameEntity entity, Vector2 foldingPoint,
         HashSet<Vector2Int> foldedTiles, FoldDirection direction)
     {
-        Vector2 TrianglePositionMultiplier = _contexts.config.game.TrianglePositionMultiplier;
+        Vector2 triangleMultiplier = _contexts.config.game.TrianglePositionMultiplier;
         var newTiles = new HashSet<ShapeTileView>();
         foreach (Vector2Int pos in foldedTiles)
         {
@@ -319,8 +319,8 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
             newTiles.Add(tile);
             bool flip = (pos.x + pos.y) % 2 != 0;
             tile.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, flip ? 180 : 0);
-            tile.transform.position = new Vector3(pos.x * TrianglePositionMultiplier.x,
-                pos.y * TrianglePositionMultiplier.y, transform.position.z);
+            tile.transform.position = new Vector3(pos.x * triangleMultiplier.x,
+                pos.y * triangleMultiplier.y, transform.position.z);
         }
 
         FoldFailAnimation(newTiles, foldingPoint, direction);
@@ -419,7 +419,7 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
         var color = colors[_linkedEntity.shapeColor.Value % colors.Length];
         MaterialPropertyBlock mpb = new MaterialPropertyBlock();
         mpb.SetColor("_Color", color.SetA(0.3f));
-        Vector2 TrianglePositionMultiplier = _contexts.config.game.TrianglePositionMultiplier;
+        Vector2 triangleMultiplier = _contexts.config.game.TrianglePositionMultiplier;
         HashSet<Vector2Int> points = Fold(foldingDir, _linkedEntity.shape.Tiles);
         foreach (Vector2Int pos in points)
         {
@@ -433,15 +433,15 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
 
             bool flip = (pos.x + pos.y) % 2 != 0;
             tile.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, flip ? 180 : 0);
-            tile.transform.position = new Vector3(pos.x * TrianglePositionMultiplier.x,
-                pos.y * TrianglePositionMultiplier.y, transform.position.z);
+            tile.transform.position = new Vector3(pos.x * triangleMultiplier.x,
+                pos.y * triangleMultiplier.y, transform.position.z);
         }
 
         var shapeCentroid = _linkedEntity.shape.Tiles.Average();
         var pointsCentroid = points.Average();
         // The hinge sits halfway between the shape's centre and the folded copy's centre, scaled
         // into world units.
-        var hingePoint = (shapeCentroid + pointsCentroid) * 0.5f * TrianglePositionMultiplier;
+        var hingePoint = (shapeCentroid + pointsCentroid) * 0.5f * triangleMultiplier;
 
         GameObject foldParent = new GameObject("FoldParent");
         foldParent.transform.position = new Vector3(hingePoint.x, hingePoint.y, 0.5f);
@@ -511,15 +511,15 @@ public class ShapeView : UnityView, IShapeListener, IShapeColorListener, IBeginD
             // For a vertical fold the hinge row is the topmost or bottommost row; with several
             // tiles there, the one whose triangle orientation lies on the folded edge is chosen.
             int extremeY = foldDirection == FoldDirection.Up ? points.Max(pos => pos.y) : points.Min(pos => pos.y);
-            IEnumerable<Vector2Int> extremeYArray = points.Where(pos => pos.y == extremeY);
-            if (extremeYArray.Count() > 1)
+            IEnumerable<Vector2Int> extremePoints = points.Where(pos => pos.y == extremeY);
+            if (extremePoints.Count() > 1)
             {
-                hinge = extremeYArray.First(pos =>
+                hinge = extremePoints.First(pos =>
                     foldDirection == FoldDirection.Up ? pos.IsUpside() == false : pos.IsUpside());
             }
             else
             {
-                hinge = extremeYArray.First();
+                hinge = extremePoints.First();
             }
 
             foreach (Vector2Int pos in points)
