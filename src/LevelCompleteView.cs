@@ -20,8 +20,8 @@ public class LevelCompleteView : MonoBehaviour, IAnyLevelCompleteListener
 
 	public void OnAnyLevelComplete(GameEntity entity)
 	{
-		// Waits 0.7 s, presumably after the final fold animation, then ripples tiles diagonally
-		// with one row of delay 0.1 s per x+y sum.
+		// Waits 0.7 s, so the last 0.5 s fold has landed, then ripples tiles diagonally with one row
+		// of delay 0.1 s per x+y sum.
 		DOVirtual.DelayedCall(0.7f, () =>
 		{
 			IEnumerable<ShapeView> shapeViews = Contexts.sharedInstance.game
