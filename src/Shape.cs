@@ -140,8 +140,8 @@ public class Shape
             return foldDirection.IsAllowed(nearestPoint);
         }
 
-        var rightPart = foldDirection == FoldDirection.UpperRight || foldDirection == FoldDirection.LowerLeft;
-        if (rightPart)
+        var isRisingAxis = foldDirection == FoldDirection.UpperRight || foldDirection == FoldDirection.LowerLeft;
+        if (isRisingAxis)
         {
             nearestPoint = foldDirection == FoldDirection.UpperRight
                 ? points.OrderByDescending(pos => pos.x).ThenByDescending(pos => pos.y).First()
@@ -154,13 +154,13 @@ public class Shape
                 : points.OrderByDescending(pos => pos.x).ThenBy(pos => pos.y).First();
         }
 
-        var c = rightPart ? 1 : -1;
+        var sign = isRisingAxis ? 1 : -1;
         foreach (Vector2Int pos in points)
         {
-            var deltaX = nearestPoint.x + foldDirectionVector.x + c * (nearestPoint.y + foldDirectionVector.y) - c * pos.y - pos.x;
-            var deltaXTmp = Mathf.CeilToInt(deltaX / 2f);
+            var deltaX = nearestPoint.x + foldDirectionVector.x + sign * (nearestPoint.y + foldDirectionVector.y) - sign * pos.y - pos.x;
+            var halfDeltaX = Mathf.CeilToInt(deltaX / 2f);
             var deltaXAdjust = 1 - Mathf.Abs(deltaX) % 2;
-            foldedPoints.Add(new Vector2Int(pos.x + deltaX + deltaXTmp + deltaXAdjust, pos.y + c * deltaXTmp));
+            foldedPoints.Add(new Vector2Int(pos.x + deltaX + halfDeltaX + deltaXAdjust, pos.y + sign * halfDeltaX));
         }
 
         return foldDirection.IsAllowed(nearestPoint);
